@@ -1,0 +1,46 @@
+using DeepL.Model;
+using MediatR;
+using Microsoft.Extensions.Configuration;
+
+namespace Translator.Server.Features.Translate;
+
+using System;
+using System.Threading.Tasks;
+
+/// <summary>
+/// The request is bound from the POST body, for example
+/// {"InputText":"Hello","TargetLanguage":"de"}.
+/// </summary>
+public class GetTranslation : IRequest<string>
+{
+    public string InputText { get; set; }
+    public string TargetLanguage { get; set; }
+
+    public class Handler : IRequestHandler<GetTranslation, string>
+    {
+        private readonly IConfiguration _configuration;
+
+        public Handler(IConfiguration configuration)
+        {
+            _configuration = configuration;
+        }
+        private static async Task<string> TranslateWithDeepL(string apiKey, string text, string targetLanguage)
+        {
+            var translator = new DeepL.Translator(apiKey);
+            // The source language is always English. The target code is passed to the service
+            // unchanged.
+            var result = await translator.TranslateTextAsync(text, "en", targetLanguage);
+            Console.WriteLine(result);
+            // The result's string form is the translated text.
+            return result.ToString();
+        }
+        public async Task<string> Handle(GetTranslation request, CancellationToken cancellationToken)
+        {
+            string apiKey = _configuration["DeepL:AuthKey"];
+            var translatedText = await TranslateWithDeepL(apiKey, request.InputText, request.TargetLanguage);
+            Console.WriteLine("Translated text: "+ translatedText);
+
+            return translatedText;
+        }
+    }
+}
