@@ -22,11 +22,11 @@ public class GetLanguages : IRequest<List<Dto.LanguageDto>>
 
         public async Task<List<Dto.LanguageDto>> Handle(GetLanguages request, CancellationToken cancellationToken)
         {
-            // The key is read from configuration on every request.
+            // The key and the server URL are read from configuration on every request.
             string authKey = _configuration["DeepL:AuthKey"];
 
             // A new client is created for each call.
-            var translator = new DeepL.Translator(authKey);
+            var translator = new DeepL.Translator(authKey, new TranslatorOptions { ServerUrl = _configuration["DeepL:ServerUrl"] });
             TargetLanguage[] targetLanguages = await translator.GetTargetLanguagesAsync();
 
             var languageDtos = new List<Dto.LanguageDto>();

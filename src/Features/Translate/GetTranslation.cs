@@ -24,9 +24,9 @@ public class GetTranslation : IRequest<string>
         {
             _configuration = configuration;
         }
-        private static async Task<string> TranslateWithDeepL(string apiKey, string text, string targetLanguage)
+        private static async Task<string> TranslateWithDeepL(string apiKey, string serverUrl, string text, string targetLanguage)
         {
-            var translator = new DeepL.Translator(apiKey);
+            var translator = new DeepL.Translator(apiKey, new DeepL.TranslatorOptions { ServerUrl = serverUrl });
             // The source language is always English. The target code is passed to the service
             // unchanged.
             var result = await translator.TranslateTextAsync(text, "en", targetLanguage);
@@ -37,7 +37,7 @@ public class GetTranslation : IRequest<string>
         public async Task<string> Handle(GetTranslation request, CancellationToken cancellationToken)
         {
             string apiKey = _configuration["DeepL:AuthKey"];
-            var translatedText = await TranslateWithDeepL(apiKey, request.InputText, request.TargetLanguage);
+            var translatedText = await TranslateWithDeepL(apiKey, _configuration["DeepL:ServerUrl"], request.InputText, request.TargetLanguage);
             Console.WriteLine("Translated text: "+ translatedText);
 
             return translatedText;

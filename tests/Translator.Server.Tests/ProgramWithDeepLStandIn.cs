@@ -1,0 +1,30 @@
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+
+namespace Translator.Server.Tests;
+
+/// <summary>
+/// Starts the DeepL stand-in (stubs/DeepL) on a free loopback port, and the program with
+/// DeepL:ServerUrl pointing at it and one key for both.
+/// </summary>
+public class ProgramWithDeepLStandIn : WebApplicationFactory<Program>
+{
+    private const string AuthKey = "test-key";
+
+    private readonly WebApplicationFactory<global::Program> standIn = new WebApplicationFactory<global::Program>()
+        .WithWebHostBuilder(builder => builder.UseSetting("DeepL:AuthKey", AuthKey));
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        standIn.UseKestrel(0);
+        standIn.StartServer();
+        builder.UseSetting("DeepL:AuthKey", AuthKey);
+        builder.UseSetting("DeepL:ServerUrl", standIn.CreateClient().BaseAddress.ToString());
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        standIn.Dispose();
+        base.Dispose(disposing);
+    }
+}
