@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Mvc.Testing;
 namespace Translator.Server.Tests;
 
 /// <summary>
-/// Starts the DeepL stand-in (stubs/DeepL) on a free loopback port, and the program with
+/// Starts the DeepL stand-in (stubs/DeepL) on a free loopback port (port 0), and the program with
 /// DeepL:ServerUrl pointing at it and one key for both.
 /// </summary>
 public class ProgramWithDeepLStandIn : WebApplicationFactory<Program>
@@ -12,11 +12,11 @@ public class ProgramWithDeepLStandIn : WebApplicationFactory<Program>
     private const string AuthKey = "test-key";
 
     private readonly WebApplicationFactory<global::Program> standIn = new WebApplicationFactory<global::Program>()
-        .WithWebHostBuilder(builder => builder.UseSetting("DeepL:AuthKey", AuthKey));
+        .WithWebHostBuilder(builder => builder.UseSetting("DeepL:AuthKey", AuthKey).UseUrls("http://127.0.0.1:0"));
 
     protected override void ConfigureWebHost(IWebHostBuilder builder)
     {
-        standIn.UseKestrel(0);
+        standIn.UseKestrel();
         standIn.StartServer();
         builder.UseSetting("DeepL:AuthKey", AuthKey);
         builder.UseSetting("DeepL:ServerUrl", standIn.CreateClient().BaseAddress.ToString());
