@@ -54,4 +54,13 @@ public class ProgramTests : IClassFixture<ProgramWithDeepLStandIn>
 
         Assert.NotEqual(HttpStatusCode.OK, response.StatusCode);
     }
+
+    [Fact]
+    public async Task RootAndBrowserRoutesAnswerThePage()
+    {
+        var root = await client.GetStringAsync("/");
+
+        Assert.Contains("<select id=\"targetLanguage\">", root);
+        Assert.Equal(root, await client.GetStringAsync("/some/route"));
+    }
 }
