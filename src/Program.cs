@@ -32,7 +32,7 @@ public class Program
             options.AddPolicy(name: MyAllowSpecificOrigins,
                 builder =>
                 {
-                    builder.WithOrigins("https://app.example/", "*");
+                    builder.WithOrigins("https://app.example", "*").AllowAnyHeader();
                 });
         });
         var app = builder.Build();

@@ -63,4 +63,18 @@ public class ProgramTests : IClassFixture<ProgramWithDeepLStandIn>
         Assert.Contains("<select id=\"targetLanguage\">", root);
         Assert.Equal(root, await client.GetStringAsync("/some/route"));
     }
+
+    [Fact]
+    public async Task PreflightOfTranslateFromThePolicyOriginIsAllowed()
+    {
+        var preflight = new HttpRequestMessage(HttpMethod.Options, "/Translate");
+        preflight.Headers.Add("Origin", "https://app.example");
+        preflight.Headers.Add("Access-Control-Request-Method", "POST");
+        preflight.Headers.Add("Access-Control-Request-Headers", "content-type");
+
+        var response = await client.SendAsync(preflight);
+
+        Assert.Equal("https://app.example", Assert.Single(response.Headers.GetValues("Access-Control-Allow-Origin")));
+        Assert.Contains("content-type", response.Headers.GetValues("Access-Control-Allow-Headers"));
+    }
 }
