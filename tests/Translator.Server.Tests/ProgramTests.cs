@@ -8,10 +8,12 @@ namespace Translator.Server.Tests;
 
 public class ProgramTests : IClassFixture<ProgramWithDeepLStandIn>
 {
+    private readonly ProgramWithDeepLStandIn factory;
     private readonly HttpClient client;
 
     public ProgramTests(ProgramWithDeepLStandIn factory)
     {
+        this.factory = factory;
         client = factory.CreateClient();
     }
 
@@ -34,6 +36,8 @@ public class ProgramTests : IClassFixture<ProgramWithDeepLStandIn>
         Assert.Equal(
             ["de German True", "fr French True", "es Spanish True", "en-GB English (British) False", "en-US English (American) False"],
             languages.Select(language => $"{language.Language} {language.Name} {language.SupportsFormality}"));
+        // The handler's client is disposed, so it leaves no connection to the service open.
+        Assert.Equal(0, factory.OpenConnectionsToStandIn());
     }
 
     [Fact]
@@ -43,6 +47,7 @@ public class ProgramTests : IClassFixture<ProgramWithDeepLStandIn>
 
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         Assert.Equal("[DE] Hello", await response.Content.ReadAsStringAsync());
+        Assert.Equal(0, factory.OpenConnectionsToStandIn());
     }
 
     [Theory]

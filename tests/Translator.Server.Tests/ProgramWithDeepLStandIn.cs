@@ -1,3 +1,4 @@
+using System.Net.NetworkInformation;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 
@@ -20,6 +21,16 @@ public class ProgramWithDeepLStandIn : WebApplicationFactory<Program>
         standIn.StartServer();
         builder.UseSetting("DeepL:AuthKey", AuthKey);
         builder.UseSetting("DeepL:ServerUrl", standIn.CreateClient().BaseAddress.ToString());
+    }
+
+    /// <summary>
+    /// Counts the connections to the stand-in that are still open on this machine.
+    /// </summary>
+    public int OpenConnectionsToStandIn()
+    {
+        var port = standIn.CreateClient().BaseAddress.Port;
+        return IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+            .Count(connection => connection.RemoteEndPoint.Port == port && connection.State == TcpState.Established);
     }
 
     protected override void Dispose(bool disposing)

@@ -26,7 +26,7 @@ public class GetLanguages : IRequest<List<Dto.LanguageDto>>
             string authKey = _configuration["DeepL:AuthKey"];
 
             // A new client is created for each call.
-            var translator = new DeepL.Translator(authKey, new TranslatorOptions { ServerUrl = _configuration["DeepL:ServerUrl"] });
+            using var translator = new DeepL.Translator(authKey, new TranslatorOptions { ServerUrl = _configuration["DeepL:ServerUrl"] });
             TargetLanguage[] targetLanguages = await translator.GetTargetLanguagesAsync();
 
             var languageDtos = new List<Dto.LanguageDto>();

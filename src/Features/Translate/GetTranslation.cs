@@ -26,7 +26,7 @@ public class GetTranslation : IRequest<string>
         }
         private static async Task<string> TranslateWithDeepL(string apiKey, string serverUrl, string text, string targetLanguage)
         {
-            var translator = new DeepL.Translator(apiKey, new DeepL.TranslatorOptions { ServerUrl = serverUrl });
+            using var translator = new DeepL.Translator(apiKey, new DeepL.TranslatorOptions { ServerUrl = serverUrl });
             // The source language is always English. The target code is passed to the service
             // unchanged.
             var result = await translator.TranslateTextAsync(text, "en", targetLanguage);
