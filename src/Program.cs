@@ -11,8 +11,6 @@ public class Program
     {
         var builder = WebApplication.CreateBuilder(args);
 
-        var app_key = builder.Configuration.GetValue<string>("ApiConfiguration:Key");
-
         builder.Services.AddControllers();
         builder.Services.AddEndpointsApiExplorer();
         builder.Services.AddSwaggerGen();
