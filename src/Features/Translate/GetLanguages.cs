@@ -2,7 +2,6 @@ using DeepL;
 using DeepL.Model;
 using MediatR;
 using Microsoft.Extensions.Configuration;
-using Translator.Server.Features.Translate;
 
 namespace Translator.Server.Features.Translate;
 

@@ -4,9 +4,6 @@ using Microsoft.Extensions.Configuration;
 
 namespace Translator.Server.Features.Translate;
 
-using System;
-using System.Threading.Tasks;
-
 /// <summary>
 /// The request is bound from the POST body, for example
 /// {"InputText":"Hello","TargetLanguage":"de"}.
